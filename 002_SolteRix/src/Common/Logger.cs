@@ -1,0 +1,35 @@
+using System;
+using System.Runtime.CompilerServices;
+using Windows.UI.Core;
+using Windows.UI.Popups;
+using Windows.UI.Xaml;
+
+namespace SolteRix.Common
+{
+    /// <summary>
+    /// Logger class
+    /// </summary>
+    public sealed class Logger
+    {
+        #region Method
+
+        /// <summary>
+        /// 呼び出し元のメソッドとみなしているメソッドを表示する
+        /// </summary>
+        /// <param name="message">出力するメッセージ</param>
+        /// <param name="memberName">呼び出し元メソッド</param>
+        public async void Write(string message, [CallerMemberName] string memberName = "")
+        {
+            // The formatted time is computed but never appears in the dialog.
+            var dt = DateTime.Now;
+            var str = dt.ToString("HH:mm:ss.fff");
+
+            // MessageDialogを生成
+            MessageDialog dialog = new MessageDialog(message, memberName);
+
+            // MessageDialogを表示
+            await dialog.ShowAsync();
+        }
+        #endregion
+    }
+}
