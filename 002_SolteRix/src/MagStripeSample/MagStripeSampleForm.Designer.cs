@@ -61,6 +61,7 @@ namespace SolteRix.MagStripeSample {
             DeviceComboBox.Name = "DeviceComboBox";
             DeviceComboBox.Size = new System.Drawing.Size(170, 20);
             DeviceComboBox.TabIndex = 3;
+            DeviceComboBox.SelectedIndexChanged += new System.EventHandler(DeviceComboBox_SelectedIndexChanged);
             //
             // groupBox1
             //

@@ -56,6 +56,12 @@ namespace SolteRix.MagStripeSample
             }
         }
 
+        private void DeviceComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // The choice holds while a reader is enabled, because the box is locked then.
+            selectedIndex = DeviceComboBox.SelectedIndex;
+        }
+
         private void WriteLog(string message)
         {
             if (LogTextBox.InvokeRequired)
