@@ -10,7 +10,7 @@ namespace SolteRix.DeviceManagementSample
 
 
     /// <summary>
-    /// Lists every DeviceType except Undef with its availability, BIOS and power flags, and shows
+    /// Lists every DeviceType except Unknown with its availability, BIOS and power flags, and shows
     /// two batteries side by side. Only the battery grid can be refreshed after Load.
     /// </summary>
     public class DeviceManagementSampleForm : Form
@@ -62,7 +62,7 @@ namespace SolteRix.DeviceManagementSample
             // values, not by the order of the cases in GetDeviceName.
             foreach (DeviceType deviceType in Enum.GetValues(typeof(DeviceType)))
             {
-                if (deviceType != DeviceType.Undef)
+                if (deviceType != DeviceType.Unknown)
                 {
                     bool isAvailableDevice = DeviceManager.IsDeviceAvailable(deviceType);
                     bool isEnabledDeviceInBIOS = DeviceManager.IsDeviceEnabledInBIOS(deviceType);
@@ -107,35 +107,35 @@ namespace SolteRix.DeviceManagementSample
         {
             switch (type)
             {
-                case DeviceType.BarcodeReader_SerialPort:
+                case DeviceType.Barcode:
                     return "Barcode reader (Serial port)";
-                case DeviceType.CameraRear:
+                case DeviceType.RearCamera:
                     return "Rear Camera";
                 case DeviceType.GPS:
                     return "GPS";
-                case DeviceType.Bluetooth:
+                case DeviceType.BlueTooth:
                     return "Bluetooth";
                 case DeviceType.FingerPrintReader:
                     return "Finger Print Reader";
-                case DeviceType.Wlan:
+                case DeviceType.WLAN:
                     return "WLAN";
-                case DeviceType.Wwan:
+                case DeviceType.WWAN:
                     return "WWAN";
-                case DeviceType.CameraFront:
+                case DeviceType.FrontCamera:
                     return "Front Camera";
                 case DeviceType.RFID:
                     return "RFID";
-                case DeviceType.SmartCardReader:
+                case DeviceType.SmartCard:
                     return "Smart Card Reader";
-                case DeviceType.UHFRFID:
+                case DeviceType.UHF_RFID:
                     return "UHF RFID";
-                case DeviceType.Usb3:
+                case DeviceType.USB_3:
                     return "USB 3.0";
                 case DeviceType.TouchScreen:
                     return "Touch Screen";
-                case DeviceType.BarcodeReader_USB:
+                case DeviceType.Barcode_USB:
                     return "Barcode reader (USB)";
-                case DeviceType.BarcodeReader_USB_Honeywell:
+                case DeviceType.Barcode_USB_Honeywell:
                     return "Honeywell barcode reader (USB)";
                 default:
                     return "Uknown Device";
@@ -144,13 +144,13 @@ namespace SolteRix.DeviceManagementSample
 
 
         /// <summary>
-        /// UNKNOWN shows as "Unknown"; any chemistry without a case shows as "-".
+        /// CHEMISTRY_UNKNOWN shows as "Unknown"; any chemistry without a case shows as "-".
         /// </summary>
         private string GetBatteryType(BatteryChemistryType type)
         {
             switch (type)
             {
-                case BatteryChemistryType.UNKNOWN:
+                case BatteryChemistryType.CHEMISTRY_UNKNOWN:
                     return "Unknown";
                 case BatteryChemistryType.LION:
                     return "LION";
@@ -161,23 +161,23 @@ namespace SolteRix.DeviceManagementSample
 
 
         /// <summary>
-        /// Battery_UNDEF shows as "Unknown"; any state without a case shows as "-".
+        /// POWERSTATE_UNKNOWN shows as "Unknown"; any state without a case shows as "-".
         /// </summary>
         private string GetPowerState(BatteryPowerState state)
         {
             switch (state)
             {
-                case BatteryPowerState.BatteryCharging:
+                case BatteryPowerState.CHARGING:
                     return "Charging";
-                case BatteryPowerState.BatteryCritical:
+                case BatteryPowerState.CRITICAL:
                     return "Critical";
-                case BatteryPowerState.BatteryDischarging:
+                case BatteryPowerState.DISCHARGING:
                     return "Discharging";
-                case BatteryPowerState.BatteryOnline:
+                case BatteryPowerState.ONLINE:
                     return "Online";
-                case BatteryPowerState.Battery_OnlineCharging:
+                case BatteryPowerState.ONLINE_CHARGING:
                     return "Online Charging";
-                case BatteryPowerState.Battery_UNDEF:
+                case BatteryPowerState.POWERSTATE_UNKNOWN:
                     return "Unknown";
                 default:
                     return "-";
