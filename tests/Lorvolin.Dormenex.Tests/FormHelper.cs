@@ -15,6 +15,12 @@ namespace Lorvolin.Dormenex.Tests
             return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
+        /// <summary>Runs an event handler of the form, as a user's drag of a track bar does.</summary>
+        internal static void Raise(Form form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+        }
+
         /// <summary>Pumps messages until the condition holds or five seconds pass.</summary>
         internal static bool WaitFor(Func<bool> condition)
         {
