@@ -7,6 +7,7 @@ using Windows.Media.Capture;
 using Windows.Media.MediaProperties;
 using Windows.Storage;
 using Windows.UI.Xaml.Controls;
+using Panel = Windows.Devices.Enumeration.Panel;
 #nullable enable
 namespace SolteRix
 {
@@ -87,7 +88,7 @@ namespace SolteRix
             });
             capture.Failed += MediaCapture_Failed;
             capture.RecordLimitationExceeded += Capture_RecordLimitationExceeded;
-            return new Camera(capture, p, device);
+            return new Camera(p, device.Name, capture);
         }
         public async Task StartPreviewAsync(Camera camera)
         {

@@ -666,6 +666,33 @@ namespace SolteRix
             }
         }
 
+        private void UpdateResolutionComboBox(bool isCameraPreviewing)
+        {
+            ResolutionComboBox.IsEnabled = isCameraPreviewing;
+            // As with the camera list, selecting the current format here sets the same preview
+            // format again and changes nothing.
+            ResolutionComboBox.Items.Clear();
+            ResolutionComboBox.SelectedItem = null;
+            if (isCameraPreviewing)
+            {
+                var videoDeviceController = _cameraController!.ActiveCamera!.Capture.VideoDeviceController;
+                var current = videoDeviceController.GetMediaStreamProperties(MediaStreamType.VideoPreview) as VideoEncodingProperties;
+                foreach (var properties in videoDeviceController.GetAvailableMediaStreamProperties(MediaStreamType.VideoPreview).OfType<VideoEncodingProperties>())
+                {
+                    ComboBoxItem item = new()
+                    {
+                        Content = properties.GetFriendlyName(),
+                        Tag = properties
+                    };
+                    ResolutionComboBox.Items.Add(item);
+                    if (current != null && properties.IsSameValue(current))
+                    {
+                        ResolutionComboBox.SelectedItem = item;
+                    }
+                }
+            }
+        }
+
         private void UpdateBrightnessSlider(bool isCameraPreviewing)
         {
             BrightnessSlider.IsEnabled = false;
