@@ -30,8 +30,10 @@ namespace Lorvolin.Dormenex.Internal
                     throw new NotSupportedException("The device does not support this operation." + code);
                 case UhfRfidException.TBERR_BUFFER_OVERFLOW:
                     throw new InternalBufferOverflowException("The data does not fit the device's buffer." + code);
-                default:
+                case UhfRfidException.TBERR_INTERNAL_ERROR:
                     throw new InvalidOperationException("The device reported an internal error." + code);
+                default:
+                    throw new InvalidOperationException("The device reported an unknown error." + code);
             }
         }
     }
