@@ -105,12 +105,12 @@ static void load_scanners(void)
     memset(scanners, 0, sizeof scanners);
     scanner_count = 0;
     selected = -1;
-    while (scanner_count < MAX_SCANNERS && (n = dev_line("bcr_scanner", scanner_count, line, sizeof line, f, 4)) >= 0) {
+    while (scanner_count < MAX_SCANNERS && dev_line("bcr_scanner", scanner_count, line, sizeof line, f, 4) >= 0) {
         struct scanner *scanner = &scanners[scanner_count];
         scanner->index = (int)dev_number(f[0]);
-        scanner->type = (int)dev_number(n > 1 ? f[1] : NULL);
-        copy(scanner->name, n > 2 ? f[2] : NULL, TEXT);
-        copy(scanner->firmware, n > 3 ? f[3] : NULL, TEXT);
+        scanner->type = (int)dev_number(f[1]);
+        copy(scanner->name, f[2], TEXT);
+        copy(scanner->firmware, f[3], TEXT);
         for (s = 0; s < SYMBOLOGIES; s++)
             scanner->symbology_enabled[s] = 1;
         devices[scanner_count].index = scanner->index;
@@ -151,7 +151,7 @@ int TBBCR_Initialize(void)
 int TBBCR_Uninitialize(void)
 {
     struct scanner *scanner = current();
-    return !scanner ? TBERR_INVALID_STATE : scanner->enabled ? TBERR_INVALID_STATE : TBERR_OK;
+    return !scanner || scanner->enabled ? TBERR_INVALID_STATE : TBERR_OK;
 }
 
 int TBBCR_SelectDevice(int deviceIndex)

@@ -10,6 +10,8 @@
 #include <string.h>
 #include "dormenex.h"
 
+static char empty[1];
+
 static char *trim(char *text)
 {
     char *end = text + strlen(text);
@@ -48,12 +50,14 @@ int dev_line(const char *keyword, int index, char *line, size_t size, char **fie
         }
     }
     fclose(file);
+    for (index = count; index >= 0 && index < max; index++)
+        fields[index] = empty;
     return count;
 }
 
 long dev_number(const char *field)
 {
-    return field ? strtol(field, NULL, 0) : 0;
+    return strtol(field, NULL, 0);
 }
 
 int dev_hex(const char *field, uint8_t *bytes, int max)

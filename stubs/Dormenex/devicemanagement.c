@@ -36,13 +36,13 @@ int TBDM_Initialize(void)
 static int device_field(int deviceType, int field, int *value, int missing)
 {
     char line[512], *f[4];
-    int i, n;
+    int i;
     if (!initialized)
         return TBERR_INVALID_STATE;
     *value = missing;
-    for (i = 0; (n = dev_line("device", i, line, sizeof line, f, 4)) >= 0; i++)
+    for (i = 0; dev_line("device", i, line, sizeof line, f, 4) >= 0; i++)
         if (dev_number(f[0]) == deviceType) {
-            *value = (int)dev_number(n > field ? f[field] : NULL);
+            *value = (int)dev_number(f[field]);
             break;
         }
     return TBERR_OK;
@@ -55,7 +55,7 @@ int TBDM_GetPowerState(int deviceType, int *state) { return device_field(deviceT
 int TBDM_GetBatteryInfo(int index, struct battery_info *info)
 {
     char line[1024], *f[15];
-    int i, n, k, *numbers[] = { &info->Chemistry, &info->PowerState, &info->RemainingCapacity,
+    int i, k, *numbers[] = { &info->Chemistry, &info->PowerState, &info->RemainingCapacity,
         &info->FullChargedCapacity, &info->DesignedCapacity, &info->Voltage, &info->Rate,
         &info->TotalChargeIndex, &info->Temperature, &info->BatteryHealth };
     if (!initialized)
@@ -66,15 +66,15 @@ int TBDM_GetBatteryInfo(int index, struct battery_info *info)
     for (k = 0; k < 10; k++)
         *numbers[k] = -1;
     info->LastRecalibrationDate = info->EnvironmentStatus = -1;
-    for (i = 0; (n = dev_line("battery", i, line, sizeof line, f, 15)) >= 0; i++) {
+    for (i = 0; dev_line("battery", i, line, sizeof line, f, 15) >= 0; i++) {
         if (dev_number(f[0]) != index)
             continue;
-        dev_wide(info->BatteryName, n > 1 ? f[1] : NULL, NAME);
+        dev_wide(info->BatteryName, f[1], NAME);
         for (k = 0; k < 10; k++)
-            *numbers[k] = (int)dev_number(n > 2 + k ? f[2 + k] : NULL);
-        dev_wide(info->BatteryID, n > 12 ? f[12] : NULL, NAME);
-        info->LastRecalibrationDate = (int)dev_number(n > 13 ? f[13] : NULL);
-        info->EnvironmentStatus = (int)dev_number(n > 14 ? f[14] : NULL);
+            *numbers[k] = (int)dev_number(f[2 + k]);
+        dev_wide(info->BatteryID, f[12], NAME);
+        info->LastRecalibrationDate = (int)dev_number(f[13]);
+        info->EnvironmentStatus = (int)dev_number(f[14]);
         break;
     }
     return TBERR_OK;

@@ -16,11 +16,12 @@
 typedef uint16_t wchar16;
 
 /* Finds the index-th line (counting from 0) of the device file that starts with keyword and
- * splits the rest of it at '|' into at most max trimmed fields, which point into line.
- * Returns the number of fields, or -1 when there is no such line or no device file. */
+ * splits the rest of it at '|' into at most max trimmed fields, which point into line; fields
+ * the line does not give are empty. Returns the number of fields the line gives, or -1 when
+ * there is no such line or no device file. */
 int dev_line(const char *keyword, int index, char *line, size_t size, char **fields, int max);
 
-/* Reads a whole number, decimal or 0x hexadecimal; an empty or missing field reads as 0. */
+/* Reads a whole number, decimal or 0x hexadecimal; an empty field reads as 0. */
 long dev_number(const char *field);
 
 /* Decodes hexadecimal digits into at most max bytes; returns the count, or -1 for a bad digit. */

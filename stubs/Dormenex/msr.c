@@ -87,14 +87,14 @@ static struct reader *reader_at(int index)
     return NULL;
 }
 
-static void load_swipe(struct reader *reader, char **f, int n)
+static void load_swipe(struct reader *reader, char **f)
 {
     struct swipe *swipe = &reader->swipes[reader->swipe_count];
     int t, raw = dev_hex(f[2], swipe->raw, TEXT);
     if (raw < 0)
         return;
     for (t = 0; t < 2 * TRACKS; t++) {
-        strncpy(swipe->text[t], 3 + t < n ? f[3 + t] : "", TEXT - 1);
+        strncpy(swipe->text[t], f[3 + t], TEXT - 1);
         swipe->tracks[t].dataSize = swipe->tracks[t].storedSize = (int)strlen(swipe->text[t]);
         swipe->tracks[t].trackData = swipe->text[t];
     }
@@ -115,21 +115,21 @@ static void load_readers(void)
     memset(readers, 0, sizeof readers);
     reader_count = 0;
     selected = -1;
-    while (reader_count < MAX_READERS && (n = dev_line("msr_reader", reader_count, line, sizeof line, f, 6)) >= 0) {
+    while (reader_count < MAX_READERS && dev_line("msr_reader", reader_count, line, sizeof line, f, 6) >= 0) {
         struct reader *reader = &readers[reader_count];
         reader->record.deviceIndex = (int)dev_number(f[0]);
-        dev_wide(reader->record.name, n > 1 ? f[1] : NULL, NAME);
-        dev_wide(reader->record.serialNumber, n > 2 ? f[2] : NULL, NAME);
-        strncpy(reader->serial, n > 2 ? f[2] : "", TEXT - 1);
-        dev_wide(reader->record.firmwareVersion, n > 3 ? f[3] : NULL, NAME);
-        reader->record.isEncrypted = dev_number(n > 4 ? f[4] : NULL) != 0;
-        reader->record.vendor = (int)dev_number(n > 5 ? f[5] : NULL);
+        dev_wide(reader->record.name, f[1], NAME);
+        dev_wide(reader->record.serialNumber, f[2], NAME);
+        strncpy(reader->serial, f[2], TEXT - 1);
+        dev_wide(reader->record.firmwareVersion, f[3], NAME);
+        reader->record.isEncrypted = dev_number(f[4]) != 0;
+        reader->record.vendor = (int)dev_number(f[5]);
         records[reader_count++] = reader->record;
     }
     for (i = 0; (n = dev_line("msr_swipe", i, line, sizeof line, f, 9)) >= 0; i++) {
         struct reader *reader = reader_at((int)dev_number(f[0]));
         if (reader && n >= 3 && reader->swipe_count < MAX_SWIPES)
-            load_swipe(reader, f, n);
+            load_swipe(reader, f);
     }
 }
 

@@ -26,7 +26,6 @@
 
 #define MAX_TAGS 64
 #define MAX_WORDS 256
-#define LOCK_ACCESSIBLE 0
 #define LOCK_PASSCODE_ACCESSIBLE 2
 #define LOCK_ALWAYS_NOT_ACCESSIBLE 3
 
@@ -68,12 +67,12 @@ static void load_reader(void)
     reader.present = n > 0;
     if (!reader.present)
         return;
-    reader.power = (int)dev_number(n > 0 ? f[0] : NULL);
-    reader.link_frequency = (int)dev_number(n > 1 ? f[1] : NULL);
-    reader.miller = (int)dev_number(n > 2 ? f[2] : NULL);
-    reader.session = (int)dev_number(n > 3 ? f[3] : NULL);
-    reader.q_begin = (int)dev_number(n > 4 ? f[4] : NULL);
-    reader.sensitivity = (int)dev_number(n > 5 ? f[5] : NULL);
+    reader.power = (int)dev_number(f[0]);
+    reader.link_frequency = (int)dev_number(f[1]);
+    reader.miller = (int)dev_number(f[2]);
+    reader.session = (int)dev_number(f[3]);
+    reader.q_begin = (int)dev_number(f[4]);
+    reader.sensitivity = (int)dev_number(f[5]);
     for (i = 0; reader.tag_count < MAX_TAGS; i++) {
         struct tag *tag = &reader.tags[reader.tag_count];
         n = dev_line("uhf_tag", i, line, sizeof line, f, 6);
