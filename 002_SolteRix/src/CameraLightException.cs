@@ -18,6 +18,11 @@ namespace SolteRix
         /// サービスから返却された error_code の中身
         /// </summary>
         public UInt32 ErrorCode { get; }
+
+        /// <summary>
+        /// サービスへの接続時に返却された ConnectionStatus
+        /// </summary>
+        public AppServiceConnectionStatus ConnectionStatus { get; }
     
         /// <summary>
         /// コンストラクタ引数が AppServiceResponseStatus 型だった時の生成処理
@@ -28,6 +33,18 @@ namespace SolteRix
             // Thrown when the transport itself failed; ErrorCode stays 0 because the service sent
             // no code.
             ResponseStatus = status;
+            ErrorCode = 0;
+        }
+
+        /// <summary>
+        /// コンストラクタ引数が AppServiceConnectionStatus 型だった時の生成処理
+        /// </summary>
+        /// <param name="status">AppServiceConnectionStatus</param>
+        public CameraLightException(AppServiceConnectionStatus status)
+        {
+            // Thrown when the connection to the service was refused; no response and no code
+            // came back.
+            ConnectionStatus = status;
             ErrorCode = 0;
         }
 
@@ -45,13 +62,15 @@ namespace SolteRix
 
         #region ToStringメソッドオーバーライド
         /// <summary>
-        /// Appends both fields to the standard text; ErrorCode is shown as 8 hex digits, e.g. 255
+        /// Appends the three fields to the standard text; ErrorCode is shown as 8 hex digits, e.g. 255
         /// becomes 0x000000ff.
         /// </summary>
         public sealed override string ToString()
         {
             return string.Concat(
                 base.ToString(),
+                Environment.NewLine,
+                "ConnectionStatus:", ConnectionStatus,
                 Environment.NewLine,
                 "ResponseStatus:", ResponseStatus,
                 Environment.NewLine,
