@@ -7,8 +7,8 @@
  *       a barcode that the scanner reads, in the order given; the symbology is a member name
  *       of the library's Symbology enum, such as TBBCR_EAN_13.
  * The file is read by TBBCR_Initialize while no scanner is enabled. StartScanning reads the
- * scanner's next barcode whose symbology is enabled and hands it to the callback from a thread
- * of the stand-in's own. */
+ * scanner's next barcode whose symbology is enabled and hands it to the callback that was set
+ * while that scanner was selected, from a thread of the stand-in's own. */
 #include <pthread.h>
 #include <stdlib.h>
 #include <string.h>
@@ -67,11 +67,11 @@ static struct scanner {
     int symbology_enabled[SYMBOLOGIES];
     struct scan scans[MAX_SCANS];
     int scan_count, next_scan, scanning;
+    void (*callback)(struct barcode_info *);
 } scanners[MAX_SCANNERS];
 
 static struct barcode_device devices[MAX_SCANNERS];
 static int scanner_count, selected = -1, allow_external;
-static void (*callback)(struct barcode_info *);
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
 static void copy(char *target, const char *text, size_t size)
@@ -226,11 +226,7 @@ int TBBCR_GetDeviceName(char *out, int *size)
     return scanner ? get_text(scanner->name, out, size) : TBERR_INVALID_STATE;
 }
 
-int TBBCR_SetCallback(void (*function)(struct barcode_info *))
-{
-    callback = function;
-    return TBERR_OK;
-}
+int TBBCR_SetCallback(void (*function)(struct barcode_info *)) { WITH_SCANNER(0, scanner->callback = function); }
 
 int TBBCR_SetPrefixData(int asTop, const char *text) { WITH_SCANNER(1, scanner->prefix_as_top = asTop; copy(scanner->prefix, text, TEXT)); }
 int TBBCR_GetPrefixData(int *asTop, char *text) { WITH_SCANNER(1, *asTop = scanner->prefix_as_top; strcpy(text, scanner->prefix)); }
@@ -276,10 +272,10 @@ static void *read_barcode(void *argument)
     while (scanner->next_scan < scanner->scan_count
            && !scanner->symbology_enabled[scanner->scans[scanner->next_scan].symbology])
         scanner->next_scan++;
-    if (scanner->scanning && scanner->next_scan < scanner->scan_count && callback) {
+    if (scanner->scanning && scanner->next_scan < scanner->scan_count && scanner->callback) {
         struct scan *scan = &scanner->scans[scanner->next_scan++];
         struct barcode_info info = { scanner->index, scan->aim, (int)strlen(scan->aim), scan->data, (int)strlen(scan->data) };
-        void (*function)(struct barcode_info *) = callback;
+        void (*function)(struct barcode_info *) = scanner->callback;
         scanner->scanning = 0;
         pthread_mutex_unlock(&lock);
         function(&info);

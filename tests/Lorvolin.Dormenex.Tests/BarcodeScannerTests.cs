@@ -13,7 +13,8 @@ namespace Lorvolin.Dormenex.Tests
                 "bcr_scanner 0 | 1 | Imager 2D | 3.10",
                 "bcr_scanner 1 | 0 | Laser 1D | 1.02",
                 "bcr_scan 0 | 4901234567894 | ]E0 | TBBCR_EAN_13",
-                "bcr_scan 0 | https://example.org | ]Q1 | TBBCR_QR_CODE");
+                "bcr_scan 0 | https://example.org | ]Q1 | TBBCR_QR_CODE",
+                "bcr_scan 1 | 12345670 | ]E4 | TBBCR_EAN_8");
             return BarcodeScanner.GetBarcodeDevices();
         }
 
@@ -21,7 +22,7 @@ namespace Lorvolin.Dormenex.Tests
         {
             ScanDataEventArgs received = null;
             ManualResetEvent arrived = new ManualResetEvent(false);
-            scanner.ScannerReadEvent += (sender, scan) => { received = scan; arrived.Set(); };
+            scanner.ScannerReadEvent += (sender, scan) => { if (sender == scanner) { received = scan; arrived.Set(); } };
             scanner.StartScanning();
             Assert.True(arrived.WaitOne(5000));
             scanner.StopScanning();
@@ -61,14 +62,20 @@ namespace Lorvolin.Dormenex.Tests
         [Fact]
         public void ScanReachesScannerReadEvent()
         {
-            BarcodeScanner scanner = Scanners()[0];
-            scanner.Enable();
-            ScanDataEventArgs scan = ScanOnce(scanner);
+            BarcodeScanner[] scanners = Scanners();
+            int heardBySecond = 0;
+            scanners[0].Enable();
+            scanners[1].Enable();
+            scanners[1].ScannerReadEvent += (sender, read) => heardBySecond++;
+            ScanDataEventArgs scan = ScanOnce(scanners[0]);
             Assert.Equal("4901234567894", scan.TextData);
             Assert.Equal("]E0", scan.AimTextData);
             Assert.Equal(System.Text.Encoding.ASCII.GetBytes("4901234567894"), scan.BinaryData);
             Assert.Equal(13, scan.DataLength);
-            scanner.Disable();
+            Assert.Equal(0, heardBySecond);
+            Assert.Equal("12345670", ScanOnce(scanners[1]).TextData);
+            scanners[0].Disable();
+            scanners[1].Disable();
         }
 
         [Fact]
