@@ -120,12 +120,14 @@ int TBCAM_GetActiveFormat(int index, int *format)
     return TBERR_OK;
 }
 
+/* A new format takes the preview's overlays away, as their offsets are in pixels of the old one. */
 int TBCAM_SetActiveFormat(int index, int format)
 {
     struct camera *camera = camera_at(index);
     if (!camera || format < 0 || format >= camera->format_count)
         return TBERR_INVALID_ARGUMENT;
     camera->active_format = format;
+    camera->overlay_count = 0;
     return TBERR_OK;
 }
 

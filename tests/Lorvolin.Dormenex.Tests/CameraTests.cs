@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Lorvolin.Dormenex.CameraNativeLoad;
 using SolteRix.CameraSample;
@@ -30,6 +32,13 @@ namespace Lorvolin.Dormenex.Tests
         private static string Format(Camera.CameraFormat format)
         {
             return format.Resolution.Width + "x" + format.Resolution.Height + "@" + format.FrameRate;
+        }
+
+        /// <summary>The texts of the overlays that the camera has on its preview, in order.</summary>
+        private static string[] Overlays(Camera camera)
+        {
+            IDictionary overlays = (IDictionary)typeof(Camera).GetField("overlayIds", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(camera);
+            return overlays.Keys.Cast<TextOverlay>().Select(overlay => overlay.Text).OrderBy(text => text).ToArray();
         }
 
         [Fact]
@@ -82,6 +91,7 @@ namespace Lorvolin.Dormenex.Tests
         public void SettingsFormDrivesTheCamera()
         {
             Camera[] cameras = Cameras();
+            cameras[0].ZoomPercentage = 1.0;
             using (Form window = new Form())
             using (CameraSettingsForm form = new CameraSettingsForm(cameras[0], window.Handle))
             {
@@ -92,8 +102,13 @@ namespace Lorvolin.Dormenex.Tests
                 Assert.Equal(new[] { "30", "15" }, rates.Items.Cast<object>().Select(rates.GetItemText));
                 Assert.Equal(new[] { "1920x1080", "1280x720", "640x480" }, resolutions.Items.Cast<object>().Select(resolutions.GetItemText));
                 Assert.False(FormHelper.Control<TrackBar>(form, "HueScrollBar").Enabled);
+                Assert.Equal(new[] { "1920x1080", "Zoom x1.0" }, Overlays(cameras[0]));
 
-                resolutions.SelectedIndex = 2;
+                for (int change = 1; change <= 11; change++)
+                {
+                    resolutions.SelectedIndex = change % 3;
+                }
+                Assert.Equal(new[] { "640x480", "Zoom x1.0" }, Overlays(cameras[0]));
                 Assert.Same(cameras[0].CameraFormats[2], cameras[0].ActiveCameraFormat);
                 rates.SelectedIndex = 1;
                 Assert.Same(cameras[0].CameraFormats[3], cameras[0].ActiveCameraFormat);
@@ -106,7 +121,7 @@ namespace Lorvolin.Dormenex.Tests
                 FormHelper.Control<TrackBar>(form, "ZoomTrackBar").Value = 25;
                 FormHelper.Raise(form, "ZoomTrackBar_Scroll");
                 Assert.Equal(2.5, cameras[0].ZoomPercentage);
-                Assert.Equal("Zoom x2.5", FormHelper.Control<TextOverlay>(form, "ZoomOverlay").Text);
+                Assert.Equal(new[] { "1280x720", "Zoom x2.5" }, Overlays(cameras[0]));
 
                 FormHelper.Control<TrackBar>(form, "GammaScrollBar").Value = 150;
                 FormHelper.Raise(form, "GammaScrollBar_Scroll");
@@ -115,6 +130,9 @@ namespace Lorvolin.Dormenex.Tests
                 cameras[1].ActiveCameraFormat = cameras[1].CameraFormats[1];
                 FormHelper.Control<ComboBox>(form, "ActiveCameraComboBox").SelectedIndex = 1;
                 Assert.Same(cameras[1].CameraFormats[0], cameras[1].ActiveCameraFormat);
+                Assert.Empty(Overlays(cameras[0]));
+                Assert.Equal(new[] { "1280x720", "Zoom x1.0" }, Overlays(cameras[1]));
+                Assert.True(FormHelper.Control<TrackBar>(form, "HueScrollBar").Enabled);
                 Assert.Equal(new[] { "1280x720" }, resolutions.Items.Cast<object>().Select(resolutions.GetItemText));
             }
         }

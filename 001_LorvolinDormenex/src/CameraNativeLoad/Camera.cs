@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using Lorvolin.Dormenex.Internal;
@@ -82,7 +83,7 @@ namespace Lorvolin.Dormenex.CameraNativeLoad
         }
 
         /// <summary>
-        /// Gets or sets the format the camera delivers.
+        /// Gets or sets the format the camera delivers. A change takes the preview's overlays away.
         /// </summary>
         public CameraFormat ActiveCameraFormat
         {
@@ -95,6 +96,7 @@ namespace Lorvolin.Dormenex.CameraNativeLoad
             set
             {
                 ExceptionMessage.generateTbNativeException(NativeMethods.TBCAM_SetActiveFormat(index, value.Index));
+                overlayIds.Clear();
             }
         }
 
@@ -150,10 +152,17 @@ namespace Lorvolin.Dormenex.CameraNativeLoad
         }
 
         /// <summary>
-        /// Draws the overlay with its present text; an overlay not yet on the preview is added.
+        /// Draws the overlay with its present text, in place of the overlay drawn at the same offset;
+        /// with none there, it is added.
         /// </summary>
         public void UpdateTextOverlay(TextOverlay overlay)
         {
+            TextOverlay drawn = overlayIds.Keys.FirstOrDefault(o => o != overlay && o.Offset == overlay.Offset);
+            if (drawn != null)
+            {
+                overlayIds[overlay] = overlayIds[drawn];
+                overlayIds.Remove(drawn);
+            }
             AddTextOverlay(overlay);
         }
 

@@ -383,7 +383,7 @@ namespace SolteRix.CameraSample
 
         /// <summary>
         /// Reloads each slider's range and position from the active camera. A property whose max,
-        /// min and delta are all zero is shown as a disabled slider.
+        /// min and delta are all zero is shown as a disabled slider; any other slider is enabled.
         /// </summary>
         private void ResetImagePropertyScrollBars()
         {
@@ -410,6 +410,7 @@ namespace SolteRix.CameraSample
                 }
                 else
                 {
+                    Slider.Enabled = true;
                     // The range is set before Value because TrackBar.Value throws
                     // ArgumentOutOfRangeException outside Minimum..Maximum. The camera's current
                     // value must therefore lie within its own min..max.

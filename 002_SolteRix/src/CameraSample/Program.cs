@@ -10,14 +10,18 @@ namespace SolteRix.CameraSample
         [STAThread]
         private static void Main()
         {
-            // The preview is drawn into a window of its own, beside the settings dialog.
+            // The settings dialog needs a camera, so without one the sample says so and ends.
             Camera camera = Camera.Cameras.FirstOrDefault();
+            if (camera == null)
+            {
+                MessageBox.Show("No camera was found.", "Camera Sample");
+                return;
+            }
+
+            // The preview is drawn into a window of its own, beside the settings dialog.
             Form preview = new Form { Text = "Camera Preview" };
             preview.Show();
-            if (camera != null)
-            {
-                camera.StartPreview(camera.CameraFormats[0], preview.Handle);
-            }
+            camera.StartPreview(camera.CameraFormats[0], preview.Handle);
             Application.Run(new CameraSettingsForm(camera, preview.Handle));
         }
     }
