@@ -79,27 +79,48 @@ namespace Lorvolin.Dormenex.Tests
         }
 
         [Fact]
-        public void ScanOfDisabledSymbologyIsNotDelivered()
+        public void ScanningStopsAfterTheLastHandlerIsRemoved()
         {
             BarcodeScanner scanner = Scanners()[0];
+            BarcodeScanner.ScannerReadEventHandler handler = (sender, scan) => { };
             scanner.Enable();
-            scanner.EnableSymbologies(false, Symbology.TBBCR_EAN_13);
+            scanner.ScannerReadEvent += handler;
+            scanner.StartScanning();
+            scanner.ScannerReadEvent -= handler;
+            Thread.Sleep(500);
+            scanner.StopScanning();
             Assert.Equal("https://example.org", ScanOnce(scanner).TextData);
             scanner.Disable();
+        }
 
-            scanner = Scanners()[0];
-            scanner.Enable();
-            scanner.EnableSymbology(false, "TBBCR_EAN_13");
-            Assert.Equal("]Q1", ScanOnce(scanner).AimTextData);
-            Assert.Throws<ArgumentException>(() => scanner.EnableSymbology(true, "TBBCR_NO_SUCH_CODE"));
-            scanner.Disable();
+        [Fact]
+        public void ScanOfDisabledSymbologyIsNotDelivered()
+        {
+            BarcodeScanner[] scanners = Scanners();
+            scanners[0].Enable();
+            scanners[1].Enable();
+            scanners[0].EnableSymbologies(false, Symbology.TBBCR_EAN_13);
+            Assert.Equal("https://example.org", ScanOnce(scanners[0]).TextData);
+            scanners[0].Disable();
+            scanners[1].Disable();
+
+            scanners = Scanners();
+            scanners[0].Enable();
+            scanners[1].Enable();
+            scanners[0].EnableSymbology(false, "TBBCR_EAN_13");
+            Assert.Equal("]Q1", ScanOnce(scanners[0]).AimTextData);
+            Assert.Throws<ArgumentException>(() => scanners[0].EnableSymbology(true, "TBBCR_NO_SUCH_CODE"));
+            scanners[0].Disable();
+            scanners[1].Disable();
         }
 
         [Fact]
         public void SettingsAreGivenBack()
         {
-            BarcodeScanner scanner = Scanners()[0];
+            BarcodeScanner[] scanners = Scanners();
+            BarcodeScanner scanner = scanners[0], other = scanners[1];
             scanner.Enable();
+            other.Enable();
             scanner.SetPrefixData(true, "<<");
             scanner.SetSuffixData(false, ">>");
             scanner.SetDataEditingMode((int)BarcodeDataEditMode.DATA_EDIT_MODE_CONVERT, "49", "JP", 0, 2);
@@ -107,6 +128,11 @@ namespace Lorvolin.Dormenex.Tests
             scanner.SetSoundEnabled(true);
             scanner.SetReadSuccessSoundFile("beep.wav");
             scanner.SetTriggerMode(1);
+            other.SetPrefixData(false, "[");
+            other.SetSuffixData(true, "]");
+            other.SetDataEditingMode(0, "", "", 0, 0);
+            other.SetSoundEnabled(false);
+            other.Disable();
 
             bool prefixAsTop = false, suffixAsTop = true;
             string prefix = null, suffix = null, target = null, content = null;
@@ -118,6 +144,7 @@ namespace Lorvolin.Dormenex.Tests
             Assert.Equal(new object[] { 1, "49", "JP", 0, 2 }, new object[] { mode, target, content, start, end });
             Assert.True(scanner.IsHardwareTriggerEnabled);
             Assert.True(scanner.IsSoundEnabled);
+            Assert.True(scanner.IsEnabled);
 
             scanner.Disable();
             scanner.Enable();

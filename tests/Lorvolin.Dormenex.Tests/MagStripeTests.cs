@@ -48,6 +48,26 @@ namespace Lorvolin.Dormenex.Tests
             lock (swipes) { delivered = swipes.Count; }
             Thread.Sleep(1000);
             Assert.Equal(delivered, swipes.Count);
+
+            DeviceFile.Use(Readers[0], Readers[1]);
+            MagStripeReader.GetMagStripeReaders();
+            readers[1].Enable();
+            Assert.Equal(";4111********1111=2512?", readers[1].GetMagTekExtras(swipe).Track2MaskedData);
+            readers[1].Disable();
+        }
+
+        [Fact]
+        public void EnablingAReaderTakesOverFromTheOneEnabledBefore()
+        {
+            DeviceFile.Use(Readers);
+            MagStripeReader[] readers = MagStripeReader.GetMagStripeReaders();
+            AutoResetEvent swiped = new AutoResetEvent(false);
+            readers[1].SwipeEvent += (sender, data) => swiped.Set();
+            readers[1].Enable();
+            readers[0].Enable();
+            readers[1].Enable();
+            Assert.True(swiped.WaitOne(5000));
+            readers[1].Disable();
         }
 
         [Fact]

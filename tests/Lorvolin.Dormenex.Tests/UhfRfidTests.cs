@@ -140,5 +140,12 @@ namespace Lorvolin.Dormenex.Tests
             Assert.Equal((uint)UhfRfidResult.PARAM_ERROR, CauseOf(() => tag.Lock((LockAction)9, 3, access)));
             device.Close();
         }
+
+        [Fact]
+        public void AccessCausesAreDescribedByTheirOwnMessages()
+        {
+            Assert.Equal("Request not permitted or no tag response to reader.", new UhfRfidException(UhfRfidException.TBERR_UHFRFID_REQ_NOT_ALLOWED).Message);
+            Assert.Equal("Request for tag access is failed.", new UhfRfidException(UhfRfidException.TBERR_UHFRFID_ACCESS).Message);
+        }
     }
 }

@@ -105,9 +105,8 @@ namespace Lorvolin.Dormenex.BCR
             }
 
             ScanDataEventArgs scanData = new ScanDataEventArgs(bInfoValue);
-            // Not null-checked here. StartScanning refuses to start without a subscriber, but
-            // removing every handler afterwards would make this throw.
-            ScannerReadEvent(this, scanData);
+            // A scan that arrives after every handler was removed is dropped.
+            ScannerReadEvent?.Invoke(this, scanData);
         }
 
         /// <summary>
@@ -217,8 +216,7 @@ namespace Lorvolin.Dormenex.BCR
                 throw new InvalidOperationException("The device is already initialized");
             }
             int ErrorCode = BarcodeNative.TBBCR_SelectDevice(m_index);
-            // A nonzero code throws at this point, assuming generateTbNativeException throws on
-            // failure. The else branch below would then only run if that call does not throw.
+            // A nonzero code throws at this point, so the branch below runs only on success.
             ExceptionMessage.generateTbNativeException(ErrorCode);
             if (ErrorCode == 0)
             {
@@ -231,9 +229,6 @@ namespace Lorvolin.Dormenex.BCR
                     bInitialized = false;
                 }
                 ExceptionMessage.generateTbNativeException(ErrorCode1);
-            }
-            else
-            {
                 bEnabled = false;
                 bInitialized = true;
                 iInternalInit = 1;
@@ -305,8 +300,7 @@ namespace Lorvolin.Dormenex.BCR
                 throw new InvalidOperationException("The device is not enabled");
             }
 
-            // No device is selected first, so this call acts on whichever device was selected
-            // last.
+            SelectCurDevice();
             ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_SetTriggerMode(iTriggerMode));
         }
 
@@ -348,8 +342,7 @@ namespace Lorvolin.Dormenex.BCR
                 throw new InvalidOperationException("The device is not enabled");
             }
 
-            // Scanning without a subscriber would make the callback fail on the first scan, so
-            // starting is refused.
+            // Scanning without a subscriber would drop every scan, so starting is refused.
             if (ScannerReadEvent == null)
             {
                 throw new InvalidOperationException("ScannerReadEvent is not set");
@@ -374,12 +367,6 @@ namespace Lorvolin.Dormenex.BCR
                 throw new InvalidOperationException("The device is not enabled");
             }
 
-            // Also required here, which means removing every handler before stopping blocks
-            // StopScanning.
-            if (ScannerReadEvent == null)
-            {
-                throw new InvalidOperationException("ScannerReadEvent is not set");
-            }
              SelectCurDevice();
             ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_StopScanning());
        
@@ -463,8 +450,9 @@ namespace Lorvolin.Dormenex.BCR
                 throw new InvalidOperationException("The device is not enabled");
             }
 
-            // The path is passed as-is with no existence check. No device is selected first.
+            // The path is passed as-is with no existence check.
             System.Text.StringBuilder CustomSound = new System.Text.StringBuilder(strSoundFile);
+            SelectCurDevice();
 
             ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_SetReadSuccessSoundFile(CustomSound));
         }
@@ -485,8 +473,8 @@ namespace Lorvolin.Dormenex.BCR
                 throw new InvalidOperationException("The device is not enabled");
             }
 
-            // No device is selected before this call, so it uses the current native device.
             System.Text.StringBuilder innerPrefixStr = new System.Text.StringBuilder(PrefixStr);
+            SelectCurDevice();
             ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_SetPrefixData(bPrefixAsTop, innerPrefixStr));
         }
 
@@ -509,6 +497,7 @@ namespace Lorvolin.Dormenex.BCR
             // The native side writes into this buffer without being told its size. Results longer
             // than StringSize would not fit.
             System.Text.StringBuilder innerPrefixStr = new System.Text.StringBuilder(StringSize);
+            SelectCurDevice();
             ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_GetPrefixData(ref bPrefixAsTop, innerPrefixStr));
             // bPrefixAsTop is written straight through the ref by the native call.
             PrefixStr = innerPrefixStr.ToString();
@@ -532,6 +521,7 @@ namespace Lorvolin.Dormenex.BCR
             }
 
             System.Text.StringBuilder innerSuffixStr = new System.Text.StringBuilder(SuffixStr);
+            SelectCurDevice();
             ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_SetSuffixData(bSuffixAsTop,innerSuffixStr));
         }
 
@@ -553,6 +543,7 @@ namespace Lorvolin.Dormenex.BCR
 
             // Same buffer rule as GetPrefixData: capacity is StringSize and no length is passed.
             System.Text.StringBuilder innerSuffixStr = new System.Text.StringBuilder(StringSize);
+            SelectCurDevice();
             ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_GetSuffixData(ref bSuffixAsTop, innerSuffixStr));
             SuffixStr = innerSuffixStr.ToString();
         }
@@ -581,6 +572,7 @@ namespace Lorvolin.Dormenex.BCR
             // string.
             System.Text.StringBuilder innerTargetStr = new System.Text.StringBuilder(strTargetStr);
             System.Text.StringBuilder innerContStr = new System.Text.StringBuilder(strContStr);
+            SelectCurDevice();
 
             ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_SetDataEditingMode(iEditMode, innerTargetStr, innerContStr, iEditStartPnt, iEditEndPnt));
         }
@@ -607,6 +599,7 @@ namespace Lorvolin.Dormenex.BCR
             // Both buffers have capacity StringSize. The native side receives no size for either.
             System.Text.StringBuilder innerTargetStr = new System.Text.StringBuilder(StringSize);
             System.Text.StringBuilder innerContStr = new System.Text.StringBuilder(StringSize);
+            SelectCurDevice();
 
             ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_GetDataEditingMode(ref iEditMode, innerTargetStr, innerContStr, ref iEditStartPnt, ref iEditEndPnt));
             strTargetStr = innerTargetStr.ToString();
@@ -634,6 +627,7 @@ namespace Lorvolin.Dormenex.BCR
             // The symbology name is sent as text. The native side decides whether it is supported
             // and reports an error code otherwise.
             StringBuilder Symbology = new StringBuilder(symbology);
+            SelectCurDevice();
 
             ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_EnableSymbology(enable, Symbology));
         }
@@ -656,6 +650,7 @@ namespace Lorvolin.Dormenex.BCR
                 throw new InvalidOperationException("The device is not enabled");
             }
 
+            SelectCurDevice();
             ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_EnableSymbologies(enable, symbology));
         }
 
@@ -710,8 +705,7 @@ namespace Lorvolin.Dormenex.BCR
         /// </summary>
         public bool IsEnabled
         {
-            // Asks the native side rather than reading bEnabled, so it reflects the current device
-            // selection. It does not reselect this scanner first.
+            // Asks the native side about this scanner rather than reading bEnabled.
             get 
             {
                 if (!bInitialized)
@@ -720,6 +714,7 @@ namespace Lorvolin.Dormenex.BCR
                 }
 
                 int iStatus = 0;
+                SelectCurDevice();
                 ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_IsEnabled(ref iStatus));
                 bool status = false;
                 if (iStatus != 0)
@@ -800,8 +795,8 @@ namespace Lorvolin.Dormenex.BCR
                 }
 
                 int iStatus = 0;
-                // Queries native state, not bHwTriggerEnabled. No device is selected first, so the
-                // answer is for the current native device.
+                // Queries native state for this scanner, not bHwTriggerEnabled.
+                SelectCurDevice();
                 ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_IsHardwareTriggerEnabled(ref iStatus));
 
 
@@ -833,8 +828,9 @@ namespace Lorvolin.Dormenex.BCR
                 }
 
                 int iStatus = 0;
-                // Same as the trigger property: native state for the current device, not the
+                // Same as the trigger property: native state for this scanner, not the
                 // bSoundEnabled cache.
+                SelectCurDevice();
                 ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_IsSoundEnabled(ref iStatus));
 
                 bool status = false;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Lorvolin.Dormenex.Internal;
 
@@ -177,8 +178,6 @@ namespace Lorvolin.Dormenex.MagStripe
             if (SelectedReaderIndex < 0)
             {
                 ExceptionMessage.generateTbNativeException(MagStripeNative.TBMSR_SelectDevice(this.readerStruct.deviceIndex));
-                // SelectedReaderIndex is set only here, so switching to a second reader below
-                // never updates it.
                 SelectedReaderIndex = this.readerStruct.deviceIndex;
             }
             else if (SelectedReaderIndex != this.readerStruct.deviceIndex)
@@ -188,6 +187,7 @@ namespace Lorvolin.Dormenex.MagStripe
                 CallbackPtr = null;
                 ExceptionMessage.generateTbNativeException(MagStripeNative.TBMSR_Disable());
                 ExceptionMessage.generateTbNativeException(MagStripeNative.TBMSR_ClearCallbacks());
+                SelectedReaderIndex = this.readerStruct.deviceIndex;
             }
 
             bool enabled = false;
@@ -230,11 +230,22 @@ namespace Lorvolin.Dormenex.MagStripe
         public MagTekExtrasStruct GetMagTekExtras(MagStripeData data)
         {
             MagTekExtrasStruct retVal = new MagTekExtrasStruct();
-            // The struct copy still holds the native track and raw-data pointers received in the
-            // swipe callback; they are passed back unchanged.
-            MagStripeDataStruct dataStruct = data.GetStruct();
+            // The native pointers received in the swipe callback are no longer valid here, so the
+            // struct points at native copies of the data that was copied out during the callback.
+            List<IntPtr> copies = new List<IntPtr>();
+            try
+            {
+                MagStripeDataStruct dataStruct = data.GetStruct(copies);
 
-            ExceptionMessage.generateTbNativeException(MagStripeNative.TBMSR_GetMagTekExtras(ref dataStruct, ref retVal));
+                ExceptionMessage.generateTbNativeException(MagStripeNative.TBMSR_GetMagTekExtras(ref dataStruct, ref retVal));
+            }
+            finally
+            {
+                foreach (IntPtr copy in copies)
+                {
+                    Marshal.FreeHGlobal(copy);
+                }
+            }
             return retVal;
         }
 
@@ -400,10 +411,35 @@ namespace Lorvolin.Dormenex.MagStripe
                 Marshal.Copy(_data.rawData, rawData, 0, _data.rawDataSize);
             }
 
-            internal MagStripeDataStruct GetStruct()
+            /// <summary>
+            /// Returns a copy of the struct whose pointer fields refer to new native copies of the
+            /// tracks and raw data; each block is added to copies for the caller to free.
+            /// </summary>
+            internal MagStripeDataStruct GetStruct(List<IntPtr> copies)
             {
-                // Returns a copy of the struct whose pointer fields still refer to native memory.
-                return data;
+                MagStripeDataStruct copy = data;
+                copy.trackData.track = CopyTracks(trackData, copies);
+                copy.maskedTrackData.track = CopyTracks(maskedTrackData, copies);
+                copy.rawData = Marshal.AllocHGlobal(rawData.Length);
+                copies.Add(copy.rawData);
+                Marshal.Copy(rawData, 0, copy.rawData, rawData.Length);
+                return copy;
+            }
+
+            private static IntPtr CopyTracks(string[] tracks, List<IntPtr> copies)
+            {
+                int tts = Marshal.SizeOf(typeof(MagStripeTrackDataStruct));
+                IntPtr block = Marshal.AllocHGlobal(tts * tracks.Length);
+                copies.Add(block);
+                for (int i = 0; i < tracks.Length; i++)
+                {
+                    MagStripeTrackDataStruct track = new MagStripeTrackDataStruct();
+                    track.trackData = Marshal.StringToHGlobalAnsi(tracks[i]);
+                    copies.Add(track.trackData);
+                    track.dataSize = track.storedSize = tracks[i] == null ? 0 : tracks[i].Length;
+                    Marshal.StructureToPtr(track, new IntPtr(block.ToInt64() + (tts * i)), false);
+                }
+                return block;
             }
         }
         #endregion

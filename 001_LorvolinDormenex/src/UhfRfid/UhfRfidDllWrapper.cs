@@ -234,6 +234,7 @@ namespace Lorvolin.Dormenex.UhfRfid
                         // The small buffer is freed before the next, larger allocation. Without
                         // this, each retry would leak the previous block.
                         Marshal.FreeCoTaskMem(pEpc);
+                        pEpc = IntPtr.Zero;
                         // Doubling here depends on the native call leaving epcLen at the size it
                         // was given. The new buffer is twice that size.
                         epcLen *= 2;
@@ -250,6 +251,11 @@ namespace Lorvolin.Dormenex.UhfRfid
                         Marshal.Copy(pEpc, info.EPC, 0, epcLen);
                         break;
                     }
+                }
+                if (info.EPC == null)
+                {
+                    // Even the largest buffer was too small for the EPC.
+                    CheckAndThrowError((uint)UhfRfidResult.INSUFFICIENT_BUFFER);
                 }
             }
             finally

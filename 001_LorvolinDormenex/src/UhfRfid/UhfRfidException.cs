@@ -149,9 +149,9 @@ namespace Lorvolin.Dormenex.UhfRfid
                     return "System error has occurred.";
                 //uhfer-specified errors
                 case UhfRfidException.TBERR_UHFRFID_REQ_NOT_ALLOWED:
-                    return "Request for tag access is failed.";
-                case UhfRfidException.TBERR_UHFRFID_ACCESS:
                     return "Request not permitted or no tag response to reader.";
+                case UhfRfidException.TBERR_UHFRFID_ACCESS:
+                    return "Request for tag access is failed.";
                 case UhfRfidException.TBERR_UHFRFID_KILL:
                     return "Tag killing is failed.";
                 case UhfRfidException.TBERR_UHFRFID_NOREPLY:
