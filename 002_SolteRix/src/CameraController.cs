@@ -72,20 +72,28 @@ namespace SolteRix
         }
         private async Task<Camera?> CreateCamera(Panel p)
         {
-            var capture = new MediaCapture();
             var device = await GetCameraDeviceInformationAsync(p);
             if (device == null)
             {
                 return null;
             }
-            await capture.InitializeAsync(new MediaCaptureInitializationSettings
+            var capture = new MediaCapture();
+            try
             {
-                VideoDeviceId = device.Id,
-                AudioDeviceId = "",
-                StreamingCaptureMode = StreamingCaptureMode.AudioAndVideo,
-                PhotoCaptureSource = PhotoCaptureSource.VideoPreview,
-                MediaCategory = MediaCategory.Media
-            });
+                await capture.InitializeAsync(new MediaCaptureInitializationSettings
+                {
+                    VideoDeviceId = device.Id,
+                    AudioDeviceId = "",
+                    StreamingCaptureMode = StreamingCaptureMode.AudioAndVideo,
+                    PhotoCaptureSource = PhotoCaptureSource.VideoPreview,
+                    MediaCategory = MediaCategory.Media
+                });
+            }
+            catch
+            {
+                capture.Dispose();
+                throw;
+            }
             capture.Failed += MediaCapture_Failed;
             capture.RecordLimitationExceeded += Capture_RecordLimitationExceeded;
             return new Camera(p, device.Name, capture);

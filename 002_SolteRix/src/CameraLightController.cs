@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using Windows.ApplicationModel.AppService;
 using Windows.Foundation.Collections;
@@ -82,7 +83,8 @@ namespace SolteRix
             else if (connectionStatus != AppServiceConnectionStatus.Success)
             {
                 // Any other failed status aborts creation, so CreateAsync throws and no instance
-                // reaches the caller.
+                // reaches the caller; the connection is released first.
+                CloseCameraLightAppService();
                 throw new CameraLightException(connectionStatus);
             }
 
@@ -114,13 +116,9 @@ namespace SolteRix
             // Cleared before disposal so later request calls fail with InvalidOperationException
             // instead of touching a disposed connection.
             IsAvailable = false;
-            // Guards against double release when both Dispose and ServiceClosed run, or when the
-            // connection was never opened.
-            if (_cameraLightAppService != null)
-            {
-                _cameraLightAppService.Dispose();
-                _cameraLightAppService = null;
-            }
+            // Taking the connection and clearing the field in one step guards against double
+            // release when Dispose and ServiceClosed run at once, or when it was never opened.
+            Interlocked.Exchange(ref _cameraLightAppService, null)?.Dispose();
         }
 
         /// <summary>

@@ -116,9 +116,9 @@ namespace SolteRix
             // (注: 停止した場合のみ、復帰時にプレビューを再開する)
             SuspendingDeferral deferral = e.SuspendingOperation.GetDeferral();
             // The deferral keeps the process from being suspended until the teardown finishes. The
-            // flag is set only if a controller existed, so resuming restarts the preview only when
-            // this handler actually stopped it.
-            _isRequiredToRestartPreview = await TeardownPreviewAsync();
+            // flag is raised only if a controller existed, and one raised when the page was hidden
+            // stays, so resuming restarts the preview only when it was stopped for one of these.
+            _isRequiredToRestartPreview |= await TeardownPreviewAsync();
             deferral.Complete();
         }
 
@@ -134,10 +134,10 @@ namespace SolteRix
                     if (sender.SoundLevel == SoundLevel.Muted)
                     {
                         // A muted sound level is taken as the page being hidden. The flag records
-                        // whether a controller was really released, so a later unmute restarts
-                        // only what was stopped here and does not start a camera the user had
-                        // stopped by hand.
-                        _isRequiredToRestartPreview = await TeardownPreviewAsync();
+                        // whether a controller was really released, here or by an earlier event,
+                        // so a later unmute restarts only what was stopped and does not start a
+                        // camera the user had stopped by hand.
+                        _isRequiredToRestartPreview |= await TeardownPreviewAsync();
                     }
 
                     // 前面に戻れば、カメラを使い始める
@@ -445,8 +445,6 @@ namespace SolteRix
                 if (brightnessSettingCapabilities.AutoModeSupported)
                 {
                     // Auto brightness is switched off first so that the slider value holds.
-                    // Setting the slider's range and value in UpdateBrightnessSlider also raises
-                    // this handler.
                     brightnessSetting.TrySetAuto(false);
                 }
                 if (brightnessSettingCapabilities.Supported)
@@ -695,6 +693,9 @@ namespace SolteRix
 
         private void UpdateBrightnessSlider(bool isCameraPreviewing)
         {
+            // Setting the range and value here is no change by the user, so the handler that
+            // writes the slider to the device is detached meanwhile.
+            BrightnessSlider.ValueChanged -= BrightnessSlider_ValueChanged;
             BrightnessSlider.IsEnabled = false;
             // The range is zeroed before the new bounds are set. This also leaves the slider at
             // zero when brightness is not supported.
@@ -717,6 +718,7 @@ namespace SolteRix
                     BrightnessSlider.Value = brightnessValue;
                 }
             }
+            BrightnessSlider.ValueChanged += BrightnessSlider_ValueChanged;
         }
     }
 }

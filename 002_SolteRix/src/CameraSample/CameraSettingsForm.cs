@@ -14,6 +14,7 @@ namespace SolteRix.CameraSample
         private IntPtr SettingsPanelHandle;
         private TextOverlay ZoomOverlay;
         private TextOverlay ResolutionOverlay;
+        private Graphics OverlayDisplay;
         private Dictionary<ImageProperty, TrackBar> ImagePropertySliders;
 
 
@@ -277,8 +278,12 @@ namespace SolteRix.CameraSample
             Point ZoomTextOffset;
 
             // This Graphics is used to measure the text at 25 points and is handed to both
-            // overlays.
-            Graphics Display = this.CreateGraphics();
+            // overlays, which keep it; the one that the replaced overlays kept is released.
+            if (OverlayDisplay != null)
+            {
+                OverlayDisplay.Dispose();
+            }
+            Graphics Display = OverlayDisplay = this.CreateGraphics();
 
             // Generate text for current zoom and resolution.
             ZoomText = String.Format("Zoom x{0:0.0}", 

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using Windows.UI.Core;
 using Windows.UI.Popups;
 using Windows.UI.Xaml;
@@ -11,6 +12,9 @@ namespace SolteRix.Common
     /// </summary>
     public sealed class Logger
     {
+        // Only one MessageDialog may be open at a time, so each Write waits for the one before.
+        private static readonly SemaphoreSlim _dialogLock = new(1, 1);
+
         #region Method
 
         /// <summary>
@@ -28,7 +32,15 @@ namespace SolteRix.Common
             MessageDialog dialog = new MessageDialog(message, memberName);
 
             // MessageDialogを表示
-            await dialog.ShowAsync();
+            await _dialogLock.WaitAsync();
+            try
+            {
+                await dialog.ShowAsync();
+            }
+            finally
+            {
+                _dialogLock.Release();
+            }
         }
         #endregion
     }

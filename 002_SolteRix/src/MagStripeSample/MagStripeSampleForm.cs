@@ -129,6 +129,16 @@ namespace SolteRix.MagStripeSample
             }
         }
 
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            // A reader left enabled is disabled, so that its swipes no longer reach this form.
+            if (!DeviceComboBox.Enabled)
+            {
+                EnableReaderButton_Click(this, EventArgs.Empty);
+            }
+            base.OnFormClosed(e);
+        }
+
         /// <summary>
         /// Magstripe Swipe Event Handler
         /// </summary>
