@@ -368,7 +368,7 @@ namespace Lorvolin.Dormenex.UhfRfid
         /// <param name="data">Read data.</param>
         /// <param name="bank">Bank which is read.(0:RESERVED, 1:EPC, 2:TID, 3:USER)</param>
         /// <param name="address">Read start address.</param>
-        /// <param name="count">Read size(1ã€œ8)</param>
+        /// <param name="count">Read size(1〜8)</param>
         /// <param name="passcode">Access password(only 4byte).</param>
         private void ReadTag(byte[] epc, ushort[] data, int bank, int address, int count, byte[] passcode)
         {

@@ -22,7 +22,7 @@ namespace Lorvolin.Dormenex.UhfRfid
         /// <param name="hReader">It is a handle of RFID.</param>
         /// <param name="pEPC">It is a pointer of tag information.</param>
         /// <param name="pEPCLen">It is a pointer of length of tag information.</param>
-        /// <param name="pQchRssi_IchRssi">It is pointer of I,Q-ch RSSI value. bit0ï½ž7 indicates a value of I-ch, bit8ï½ž15 indicates Q-ch by negative number of 8bit. bit16ï½ž23 indicates value of eight times of I-ch RSSI, bit24ï½ž31 indicates the value by eightfold of Q-ch RSSI. data Item Number ( bit0ï½ž7 of pQchRssi_IchRssi ) increments for each data throughput.</param>
+        /// <param name="pQchRssi_IchRssi">It is pointer of I,Q-ch RSSI value. bit0～7 indicates a value of I-ch, bit8～15 indicates Q-ch by negative number of 8bit. bit16～23 indicates value of eight times of I-ch RSSI, bit24～31 indicates the value by eightfold of Q-ch RSSI. data Item Number ( bit0～7 of pQchRssi_IchRssi ) increments for each data throughput.</param>
         /// <returns>Returns result of UhfRfidResult.</returns>
         private delegate uint GetTagFunc(IntPtr hReader, IntPtr pEPC, ref int pEPCLen, ref int pQchRssi_IchRssi);
 
@@ -196,7 +196,7 @@ namespace Lorvolin.Dormenex.UhfRfid
         /// Set RFID Sensitivity.
         /// </summary>
         /// <param name="reader">The RFID reader.</param>
-        /// <param name="Sensitivity">It is setting value(-87ã€œ-51).If the setting value is out of range, FF_FUNCTION_FAILED error will be raised.</param>
+        /// <param name="Sensitivity">It is setting value(-87〜-51).If the setting value is out of range, FF_FUNCTION_FAILED error will be raised.</param>
         public void SetSensitivity(IntPtr reader, int Sensitivity)
         {
             // The value is passed unchecked. UhfRfidDevice.Sensitivity clamps it into -87 to -51
@@ -326,7 +326,7 @@ namespace Lorvolin.Dormenex.UhfRfid
         /// <param name="address">Read start address.</param>
         /// <param name="passcode">Access password(only 4byte).</param>
         /// <param name="data">Read data.</param>
-        /// <param name="count">Read size(1ã€œ8)</param>
+        /// <param name="count">Read size(1〜8)</param>
         public void ReadTag(IntPtr reader, int bank, int address, byte[] passcode, ushort[] data, int count)
         {
             IntPtr pPasscode = IntPtr.Zero;
@@ -534,7 +534,7 @@ namespace Lorvolin.Dormenex.UhfRfid
             /// Sets RFID transmission power.
             /// </summary>
             /// <param name="hReader">Handle the RFID reader.</param>
-            /// <param name="RFPower">It is setting value(-127ã€œ63).If the setting value is out of setting range, FF_PARAM_ERROR error is raised.</param>
+            /// <param name="RFPower">It is setting value(-127〜63).If the setting value is out of setting range, FF_PARAM_ERROR error is raised.</param>
             /// <returns>Returns result of UhfRfidResult.</returns>
             [DllImport("Dormenex.dll", EntryPoint = "TBUHFRFID_SetPower", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
             [SuppressMessage("Microsoft.Security", "CA5121:PInvokesShouldNotBeSafeCriticalFxCopRule", Justification = "For performance improvement, custom EventHandler is used.")]
@@ -634,7 +634,7 @@ namespace Lorvolin.Dormenex.UhfRfid
             /// Sets RFID Sensitivity.
             /// </summary>
             /// <param name="hReader">Handle the RFID reader.</param>
-            /// <param name="Sensitivity">It is setting value(-87ã€œ-51).If the setting value is out of range, FF_FUNCTION_FAILED error will be raised.</param>
+            /// <param name="Sensitivity">It is setting value(-87〜-51).If the setting value is out of range, FF_FUNCTION_FAILED error will be raised.</param>
             /// <returns>Returns result of UhfRfidResult.</returns>
             [DllImport("Dormenex.dll", EntryPoint = "TBUHFRFID_SetSensitivityForQuery", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
             [SuppressMessage("Microsoft.Security", "CA5121:PInvokesShouldNotBeSafeCriticalFxCopRule", Justification = "For performance improvement, custom EventHandler is used.")]
@@ -680,11 +680,11 @@ namespace Lorvolin.Dormenex.UhfRfid
             /// </summary>
             /// <param name="hReader">Handle the RFID reader.</param>
             /// <param name="Bank">Bank which is read.(0:RESERVED 1:EPC 2:TID 3:USER)</param>
-            /// <param name="Address">Read start address. (Memory bank is word address ãƒ¼. TID, USER Memory bank value is set as word address.)</param>
+            /// <param name="Address">Read start address. (Memory bank is word address ー. TID, USER Memory bank value is set as word address.)</param>
             /// <param name="pPasscode">It is a pointer of AccessPassword. Set the password two words(AccessPassword[0] is HSB, AccessPassword[1] is LSB.) Read a function that uses the password and other functions are operated according to the device status.</param>
-            /// <param name="PasscodeLen">It is a length of AccessPassword. Passcode is word address ãƒ¼. </param>
+            /// <param name="PasscodeLen">It is a length of AccessPassword. Passcode is word address ー. </param>
             /// <param name="pData">It is a read data.</param>
-            /// <param name="DataLen">It is a read a DataSize(1ã€œ8). DataSize is a word address.</param>
+            /// <param name="DataLen">It is a read a DataSize(1〜8). DataSize is a word address.</param>
             /// <returns>Returns result of UhfRfidResult.</returns>
             [DllImport("Dormenex.dll", EntryPoint = "TBUHFRFID_ReadTag", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
             [SuppressMessage("Microsoft.Security", "CA5121:PInvokesShouldNotBeSafeCriticalFxCopRule", Justification = "For performance improvement, custom EventHandler is used.")]
@@ -695,11 +695,11 @@ namespace Lorvolin.Dormenex.UhfRfid
             /// </summary>
             /// <param name="hReader">Handle the RFID reader.</param>
             /// <param name="Bank">Bank which is read.(0:RESERVED 1:EPC 2:TID 3:USER)</param>
-            /// <param name="Address">Write start address. (Memory bank is word address ãƒ¼. TID, USER Memory bank value is set as word address.)</param>
+            /// <param name="Address">Write start address. (Memory bank is word address ー. TID, USER Memory bank value is set as word address.)</param>
             /// <param name="pPasscode">It is a pointer of AccessPassword. Set the password two words(AccessPassword[0] is HSB, AccessPassword[1] is LSB.) Write a function that uses the password and other functions are operated according to the device status.</param>
-            /// <param name="PasscodeLen">It is a length of AccessPassword. Passcode is word address ãƒ¼. </param>
+            /// <param name="PasscodeLen">It is a length of AccessPassword. Passcode is word address ー. </param>
             /// <param name="pData">It is writing a data.</param>
-            /// <param name="DataLen">It is a write a DataSize(1ã€œ8). DataSize is word address. </param>
+            /// <param name="DataLen">It is a write a DataSize(1〜8). DataSize is word address. </param>
             /// <returns>Returns result of UhfRfidResult.</returns>
             [DllImport("Dormenex.dll", EntryPoint = "TBUHFRFID_WriteTag", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
             [SuppressMessage("Microsoft.Security", "CA5121:PInvokesShouldNotBeSafeCriticalFxCopRule", Justification = "For performance improvement, custom EventHandler is used.")]
@@ -723,7 +723,7 @@ namespace Lorvolin.Dormenex.UhfRfid
             /// <param name="Action">Value of Lock action. 0:Accessible, 1:AlwaysAccessible, 2:PasscodeAccessible, 3:AlwaysNotAccessible.</param>
             /// <param name="Bank">Bank of locked tag memory.</param>
             /// <param name="pPasscode">It is a pointer of AccessPassword. Set the password two words(AccessPassword[0] is HSB, AccessPassword[1] is LSB.)</param>
-            /// <param name="PasscodeLen">It is a length of AccessPassword. Passcode is word address ãƒ¼.</param>
+            /// <param name="PasscodeLen">It is a length of AccessPassword. Passcode is word address ー.</param>
             /// <returns>Returns result of UhfRfidResult.</returns>
             [DllImport("Dormenex.dll", EntryPoint = "TBUHFRFID_LockTag", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
             [SuppressMessage("Microsoft.Security", "CA5121:PInvokesShouldNotBeSafeCriticalFxCopRule", Justification = "For performance improvement, custom EventHandler is used.")]

@@ -24,7 +24,7 @@ namespace Lorvolin.Dormenex.UhfRfid
         /// </summary>
         /// <param name="func">The function to get the value of the tag.</param>
         /// <param name="epc">The EPC code.</param>
-        /// <param name="qchRssi_ichRssi">The IQ value.bit0ã€œ7: I-ch bit8ã€œ15: Q-ch bit16ã€œ23 is I-ch multiplied by 8 bit24ã€œ31: Q-ch multiplied by 8.</param>
+        /// <param name="qchRssi_ichRssi">The IQ value.bit0〜7: I-ch bit8〜15: Q-ch bit16〜23 is I-ch multiplied by 8 bit24〜31: Q-ch multiplied by 8.</param>
         internal UhfRfidTag(TagActionFunctions func, byte[] epc, int qchRssi_ichRssi)
         {
             // Loads the native libraries before the tag's delegates are invoked. Tags are only
@@ -81,7 +81,7 @@ namespace Lorvolin.Dormenex.UhfRfid
         /// <param name="data">Read data.</param>
         /// <param name="bank">Bank which is read.(0:RESERVED, 1:EPC, 2:TID, 3:USER)</param>
         /// <param name="address">Read start address.</param>
-        /// <param name="count">Read size(1ã€œ8)</param>
+        /// <param name="count">Read size(1〜8)</param>
         /// <param name="passcode">Access password(only 4byte).</param>
         public void Read(ushort[] data, int bank, int address, int count, byte[] passcode)
         {
