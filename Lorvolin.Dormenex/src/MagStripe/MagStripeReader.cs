@@ -65,13 +65,7 @@ namespace Lorvolin.Dormenex.MagStripe
                 // The native call reports on the currently selected device, not necessarily the
                 // one this instance wraps.
                 ExceptionMessage.generateTbNativeException(MagStripeNative.TBMSR_IsEnabled(ref enabled));
-                Boolean bret = false;
-
-                if (enabled)
-                {
-                    bret = true;
-                }
-                return bret;
+                return enabled;
             }
         }
 
@@ -125,7 +119,7 @@ namespace Lorvolin.Dormenex.MagStripe
                 // Pointer arithmetic over a contiguous native array: with a stride of 312 bytes,
                 // element 2 starts at base + 624. When numReaders is 0 the loop never dereferences
                 // the pointer.
-                IntPtr p = new IntPtr((intPtrValue.ToInt64() + (readerStructSize * i))); ;
+                IntPtr p = new IntPtr(intPtrValue.ToInt64() + (readerStructSize * i));
                 rdrs[i] = (MagStripeReaderStruct)Marshal.PtrToStructure(p, typeof(MagStripeReaderStruct));
             }
 
@@ -203,7 +197,7 @@ namespace Lorvolin.Dormenex.MagStripe
             if (enable)
             {
                 // Assigned to the field before registration so the delegate outlives this call.
-                CallbackPtr = (MagStripeNative.MagStripeCallBack)NativeSwipeCallback;
+                CallbackPtr = NativeSwipeCallback;
                 // Select, then enable, then register the callback, so swipes are routed to the
                 // chosen device before any can arrive.
                 ExceptionMessage.generateTbNativeException(MagStripeNative.TBMSR_SelectDevice(this.readerStruct.deviceIndex));

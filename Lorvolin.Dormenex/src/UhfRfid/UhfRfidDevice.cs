@@ -133,27 +133,27 @@ namespace Lorvolin.Dormenex.UhfRfid
                 // The value is rounded up to the next supported link frequency: 40, 160, 213, 256,
                 // 320 or 640. For example, 100 becomes 160, 200 becomes 213 and 1000 becomes 640.
                 // Zero and negative values become 40.
-                if ((value <= 40))
+                if (value <= 40)
                 {
                     value = 40;
                 }
-                else if ((value <= 160))
+                else if (value <= 160)
                 {
                     value = 160;
                 }
-                else if ((value <= 213))
+                else if (value <= 213)
                 {
                     value = 213;
                 }
-                else if ((value <= 256))
+                else if (value <= 256)
                 {
                     value = 256;
                 }
-                else if ((value <= 320))
+                else if (value <= 320)
                 {
                     value = 320;
                 }
-                else if ((value <= 640))
+                else if (value <= 640)
                 {
                     value = 640;
                 }
@@ -183,11 +183,11 @@ namespace Lorvolin.Dormenex.UhfRfid
             {
                 // Miller is clamped into 0 to 3, so -1 becomes 0 and 7 becomes 3. The native
                 // setter therefore never sees an out-of-range value.
-                if ((value < 0))
+                if (value < 0)
                 {
                     value = 0;
                 }
-                else if ((value > 3))
+                else if (value > 3)
                 {
                     value = 3;
                 }
@@ -210,11 +210,11 @@ namespace Lorvolin.Dormenex.UhfRfid
             set
             {
                 // Session is clamped into 0 to 3 in the same way as Miller before it is passed on.
-                if ((value < 0))
+                if (value < 0)
                 {
                     value = 0;
                 }
-                else if ((value > 3))
+                else if (value > 3)
                 {
                     value = 3;
                 }
@@ -237,11 +237,11 @@ namespace Lorvolin.Dormenex.UhfRfid
             set
             {
                 // QBegin is clamped into 0 to 15. For example, 20 becomes 15 and -2 becomes 0.
-                if ((value < 0))
+                if (value < 0)
                 {
                     value = 0;
                 }
-                else if ((value > 15))
+                else if (value > 15)
                 {
                     value = 15;
                 }
@@ -265,11 +265,11 @@ namespace Lorvolin.Dormenex.UhfRfid
             {
                 // Sensitivity is clamped into -87 to -51. A more negative value such as -100
                 // becomes -87, and a value above the range such as -40 becomes -51.
-                if ((value < -87))
+                if (value < -87)
                 {
                     value = -87;
                 }
-                else if ((value > -51))
+                else if (value > -51)
                 {
                     value = -51;
                 }

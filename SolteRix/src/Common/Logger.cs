@@ -24,10 +24,6 @@ namespace SolteRix.Common
         /// <param name="memberName">呼び出し元メソッド</param>
         public async void Write(string message, [CallerMemberName] string memberName = "")
         {
-            // The formatted time is computed but never appears in the dialog.
-            var dt = DateTime.Now;
-            var str = dt.ToString("HH:mm:ss.fff");
-
             // MessageDialogを生成
             MessageDialog dialog = new MessageDialog(message, memberName);
 
