@@ -244,14 +244,14 @@ namespace SolteRix
             {
                 throw new InvalidOperationException();
             }
-            var turnCameraLightOnForTimeMessage = new ValueSet
+            var isCameraLightOnMessage = new ValueSet
             {
                 {"service_name", "CameraLight"},
                 {"req_version", "1.0"},
                 {"req_action", "IsCameraLightOn"},
                 {"req_data", "{}"}
             };
-            var response = await _cameraLightAppService.SendMessageAsync(turnCameraLightOnForTimeMessage);
+            var response = await _cameraLightAppService.SendMessageAsync(isCameraLightOnMessage);
             ThrowExceptionIfErrorResponse(response);
             // Reads the turned_on field, so {"turned_on":true} returns true.
             return JsonSerializer.Deserialize<IsCameraLightOnResponseData>(response.Message["res_data"] as string).IsTurnedOn;

@@ -274,7 +274,7 @@ namespace SolteRix
                 await _cameraController!.StartRecordAsync(_recordSaveFolder);
 
                 // 設定項目の表示状態更新
-                UpdateRecodingControls(IsCameraPreviewing(), IsCameraRecording());
+                UpdateRecordingControls(IsCameraPreviewing(), IsCameraRecording());
             }
             catch (Exception ex)
             {
@@ -294,7 +294,7 @@ namespace SolteRix
                 await _cameraController!.StopRecordAsync();
 
                 // 設定項目の表示状態更新
-                UpdateRecodingControls(IsCameraPreviewing(), IsCameraRecording());
+                UpdateRecordingControls(IsCameraPreviewing(), IsCameraRecording());
             }
             catch (Exception ex)
             {
@@ -302,7 +302,7 @@ namespace SolteRix
             }
         }
 
-        private async void SaveRecodingDirectoryButton_Click(object sender, RoutedEventArgs e)
+        private async void SaveRecordingDirectoryButton_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -317,12 +317,12 @@ namespace SolteRix
                 if (folder != null)
                 {
                     _recordSaveFolder = folder;
-                    UpdateRecodingControls(IsCameraPreviewing(), IsCameraRecording());
+                    UpdateRecordingControls(IsCameraPreviewing(), IsCameraRecording());
                 }
             }
             catch (Exception ex)
             {
-                _logger.Write(ex.ToString(), nameof(SaveRecodingDirectoryButton_Click));
+                _logger.Write(ex.ToString(), nameof(SaveRecordingDirectoryButton_Click));
             }
         }
 
@@ -534,7 +534,7 @@ namespace SolteRix
         private void UpdateAllUI()
         {
             var isPreviewing = IsCameraPreviewing();
-            var isRecoding = IsCameraRecording();
+            var isRecording = IsCameraRecording();
             var isLightAvailable = IsLightAvailable();
 
             // 設定画面ボタン
@@ -546,7 +546,7 @@ namespace SolteRix
             // 撮影ボタン
             UpdateImageCaptureButton(isPreviewing);
             // 録画制御
-            UpdateRecodingControls(isPreviewing, isRecoding);
+            UpdateRecordingControls(isPreviewing, isRecording);
             // ライト制御
             UpdateLightControls(isLightAvailable);
             // アクティブカメラ一覧
@@ -605,20 +605,20 @@ namespace SolteRix
             ImageCaptureButton.IsEnabled = isCameraPreviewing;
         }
 
-        private void UpdateRecodingControls(bool isCameraPreviewing, bool isRecoding)
+        private void UpdateRecordingControls(bool isCameraPreviewing, bool isRecording)
         {
             StartRecordButton.IsEnabled = false;
             StopRecordButton.IsEnabled = false;
-            SaveRecodingDirectoryButton.IsEnabled = false;
+            SaveRecordingDirectoryButton.IsEnabled = false;
             RecordingPathTextBox.IsEnabled = false;
             // The path box is cleared while not previewing, so it shows a folder only when
             // recording can actually be started.
             RecordingPathTextBox.Text = string.Empty;
             if (isCameraPreviewing)
             {
-                StartRecordButton.IsEnabled = !isRecoding;
-                StopRecordButton.IsEnabled = isRecoding;
-                SaveRecodingDirectoryButton.IsEnabled = true;
+                StartRecordButton.IsEnabled = !isRecording;
+                StopRecordButton.IsEnabled = isRecording;
+                SaveRecordingDirectoryButton.IsEnabled = true;
                 RecordingPathTextBox.IsEnabled = true;
                 // Some library folders have no file system path, for example the default Pictures
                 // library. In that case the folder name is shown instead.

@@ -28,14 +28,14 @@ namespace Lorvolin.Dormenex.BCR
         /// Keeps the callback delegate alive for the GC while the native side holds its function
         /// pointer. Clearing or replacing it while scans are active would leave a dangling pointer.
         /// </summary>
-        internal BarcodeCallBack internalPoutCallback; //Internal reference for Callback
+        internal BarcodeCallBack internalScanCallback; //Internal reference for Callback
 
         //Callback function declaration
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         internal delegate void BarcodeCallBack(ref BarcodeInfo bdata);
 
 
-        //DLL imports are handled from TBBarcodeNative.cs and its not included here
+        //DLL imports are handled from BarcodeNative.cs and its not included here
 
         //The event handler declaration
 
@@ -90,7 +90,7 @@ namespace Lorvolin.Dormenex.BCR
         /// Called on the native reader's thread, not on the caller's thread. Handlers must marshal
         /// to the UI thread themselves.
         /// </summary>
-        private void poutcallback(ref BarcodeInfo bInfoValue)
+        private void NativeScanCallback(ref BarcodeInfo bInfoValue)
         {
             // An exception thrown here escapes into native code, which is unlikely to handle it.
             // Keep these checks in mind when changing state while a scan is active.
@@ -130,8 +130,8 @@ namespace Lorvolin.Dormenex.BCR
             SelectCurDevice();
             // Stored in the field before registering so that the delegate stays reachable by the
             // GC.
-            internalPoutCallback = poutcallback;
-            ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_SetCallback(internalPoutCallback));
+            internalScanCallback = NativeScanCallback;
+            ExceptionMessage.generateTbNativeException(BarcodeNative.TBBCR_SetCallback(internalScanCallback));
 
         }
 

@@ -144,7 +144,7 @@ namespace Lorvolin.Dormenex.MagStripe
     };
 
     /// <summary>
-    /// MagStipeMultiTracksDataStruct used by MagStripeDataStruct
+    /// MagStripeMultiTracksDataStruct used by MagStripeDataStruct
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     struct MagStripeMultiTracksDataStruct
@@ -175,7 +175,7 @@ namespace Lorvolin.Dormenex.MagStripe
         /// <summary>
         /// Nonzero native values read as true.
         /// </summary>
-        public Boolean isEcrypted; /// Indicates if encryption is enabled
+        public Boolean isEncrypted; /// Indicates if encryption is enabled
         public MagStripeVendor vendor; /// Vendor of this MagStripeReader
     };
 

@@ -274,14 +274,14 @@ namespace Lorvolin.Dormenex.MagStripe
             MagStripeDataStruct data = (MagStripeDataStruct)Marshal.PtrToStructure(_data, typeof(MagStripeDataStruct));
             // Stride for stepping through each native track array, e.g. 16 bytes per entry on
             // 64-bit with Pack = 4.
-            int tts = Marshal.SizeOf(typeof(MagStripeTrackDataStruct));
+            int trackStructSize = Marshal.SizeOf(typeof(MagStripeTrackDataStruct));
 
             // trackNum sizes the array, so a swipe with zero tracks yields an empty array rather
             // than null.
             string[] trackData = new string[data.trackData.trackNum];
             for (int i = 0; i < trackData.Length; i++)
             {
-                MagStripeTrackDataStruct strct = (MagStripeTrackDataStruct)Marshal.PtrToStructure(new IntPtr(data.trackData.track.ToInt64() + (tts * i)), typeof(MagStripeTrackDataStruct));
+                MagStripeTrackDataStruct strct = (MagStripeTrackDataStruct)Marshal.PtrToStructure(new IntPtr(data.trackData.track.ToInt64() + (trackStructSize * i)), typeof(MagStripeTrackDataStruct));
                 // A null trackData pointer produces a null string in that slot.
                 trackData[i] = Marshal.PtrToStringAnsi(strct.trackData);
             }
@@ -289,7 +289,7 @@ namespace Lorvolin.Dormenex.MagStripe
             string[] maskedTrackData = new string[data.maskedTrackData.trackNum];
             for (int i = 0; i < maskedTrackData.Length; i++)
             {
-                MagStripeTrackDataStruct strct = (MagStripeTrackDataStruct)Marshal.PtrToStructure(new IntPtr(data.maskedTrackData.track.ToInt64() + (tts * i)), typeof(MagStripeTrackDataStruct));
+                MagStripeTrackDataStruct strct = (MagStripeTrackDataStruct)Marshal.PtrToStructure(new IntPtr(data.maskedTrackData.track.ToInt64() + (trackStructSize * i)), typeof(MagStripeTrackDataStruct));
                 maskedTrackData[i] = Marshal.PtrToStringAnsi(strct.trackData);
             }
 
@@ -422,8 +422,8 @@ namespace Lorvolin.Dormenex.MagStripe
 
             private static IntPtr CopyTracks(string[] tracks, List<IntPtr> copies)
             {
-                int tts = Marshal.SizeOf(typeof(MagStripeTrackDataStruct));
-                IntPtr block = Marshal.AllocHGlobal(tts * tracks.Length);
+                int trackStructSize = Marshal.SizeOf(typeof(MagStripeTrackDataStruct));
+                IntPtr block = Marshal.AllocHGlobal(trackStructSize * tracks.Length);
                 copies.Add(block);
                 for (int i = 0; i < tracks.Length; i++)
                 {
@@ -431,7 +431,7 @@ namespace Lorvolin.Dormenex.MagStripe
                     track.trackData = Marshal.StringToHGlobalAnsi(tracks[i]);
                     copies.Add(track.trackData);
                     track.dataSize = track.storedSize = tracks[i] == null ? 0 : tracks[i].Length;
-                    Marshal.StructureToPtr(track, new IntPtr(block.ToInt64() + (tts * i)), false);
+                    Marshal.StructureToPtr(track, new IntPtr(block.ToInt64() + (trackStructSize * i)), false);
                 }
                 return block;
             }
