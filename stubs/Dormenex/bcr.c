@@ -208,7 +208,7 @@ static int get_text(const char *text, char *out, int *size)
 {
     int length = (int)strlen(text);
     if (length >= *size)
-        return 6; /* TBERR_BUFFER_OVERFLOW */
+        return TBERR_BUFFER_OVERFLOW;
     strcpy(out, text);
     *size = length;
     return TBERR_OK;

@@ -11,6 +11,7 @@
 #define TBERR_INVALID_ARGUMENT 1
 #define TBERR_INVALID_STATE 2
 #define TBERR_OP_UNSUPPORTED 4
+#define TBERR_BUFFER_OVERFLOW 6
 
 /* A UTF-16 character, as the library marshals Unicode strings. */
 typedef uint16_t wchar16;
