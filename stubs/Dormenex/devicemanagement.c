@@ -63,14 +63,14 @@ int TBDM_GetBatteryInfo(int index, struct battery_info *info)
     if (index != 1 && index != 2)
         return TBERR_INVALID_ARGUMENT;
     memset(info, 0, sizeof *info);
-    for (k = 0; k < 10; k++)
+    for (k = 0; k < (int)(sizeof numbers / sizeof *numbers); k++)
         *numbers[k] = -1;
     info->LastRecalibrationDate = info->EnvironmentStatus = -1;
     for (i = 0; dev_line("battery", i, line, sizeof line, f, 15) >= 0; i++) {
         if (dev_number(f[0]) != index)
             continue;
         dev_wide(info->BatteryName, f[1], NAME);
-        for (k = 0; k < 10; k++)
+        for (k = 0; k < (int)(sizeof numbers / sizeof *numbers); k++)
             *numbers[k] = (int)dev_number(f[2 + k]);
         dev_wide(info->BatteryID, f[12], NAME);
         info->LastRecalibrationDate = (int)dev_number(f[13]);

@@ -160,7 +160,7 @@ uint32_t TBUHFRFID_SetLinkFreqForQuery(void *hReader, int value)
 {
     static const int supported[] = { 40, 160, 213, 256, 320, 640 };
     int i, known = 0;
-    for (i = 0; i < 6; i++)
+    for (i = 0; i < (int)(sizeof supported / sizeof *supported); i++)
         known |= supported[i] == value;
     return set(hReader, &reader.link_frequency, known ? value : 640, 40, 640);
 }
