@@ -90,9 +90,9 @@ namespace SolteRix.MagStripeSample
                     WriteLog(magStripeReader[selectedIndex].DeviceName + " magstripe reader is disabled");
                     EnableReaderButton.Text = "Enable";
                 }
-                catch (Exception EXCEP)
+                catch (Exception exception)
                 {
-                    WriteLog("Error: " + EXCEP.Message);
+                    WriteLog("Error: " + exception.Message);
                 }
                 finally
                 {
@@ -122,9 +122,9 @@ namespace SolteRix.MagStripeSample
 
                     magStripeReader[selectedIndex].SwipeEvent += OnMagStripeSwiped;
                 }
-                catch (Exception EXCEP)
+                catch (Exception exception)
                 {
-                    WriteLog("Error: " + EXCEP.Message);
+                    WriteLog("Error: " + exception.Message);
                 }
             }
         }
